@@ -156,8 +156,8 @@ namespace VirtualDyno
 
 
 
-                // Surface
-                this.controlPanel.Width = lblTxt.Width + chkSelected.Width + btnEdit.Width + btnRemove.Width;
+                // Surface: wide enough for the four controls and their margins, so they stay on one row
+                this.controlPanel.Width = lblTxt.Width + chkSelected.Width + btnEdit.Width + btnRemove.Width + lblTxt.Margin.Horizontal + chkSelected.Margin.Horizontal + btnEdit.Margin.Horizontal + btnRemove.Margin.Horizontal;
 
                 // Add controls to surface
                 this.controlPanel.Controls.Add(this.chkSelected);
