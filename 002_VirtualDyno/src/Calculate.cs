@@ -40,9 +40,7 @@ namespace VirtualDyno {
         public static double Horsepower(double TotalWeight, double CurrentEngineRPM, double PrevEngineRPM, double CurrentTime, double PrevTime, 
             double TireDiameter, double TransmissionRatio, double FinalGearRatio) { 
 
-            // This overload builds the trace text and then discards it.
-            string s = "";
-            return Calculate.Horsepower(TotalWeight, CurrentEngineRPM, PrevEngineRPM, CurrentTime, PrevTime, TireDiameter, TransmissionRatio, FinalGearRatio, ref s); 
+            return Calculate.Horsepower(TotalWeight, CurrentEngineRPM, PrevEngineRPM, CurrentTime, PrevTime, TireDiameter, TransmissionRatio, FinalGearRatio, ref _DebugCalculateHP); 
         }
         public static double Horsepower(double TotalWeight, double CurrentEngineRPM, double PrevEngineRPM, double CurrentTime, double PrevTime, 
             double TireDiameter, double TransmissionRatio, double FinalGearRatio, ref string DebugString) {
