@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using VirtualDyno;
 using Xunit;
 
@@ -37,13 +38,24 @@ public class CalculateTests
     [Fact]
     public void CorrectedHorsepowerWithDrag()
     {
-        string trace = "";
-        double hp = Calculate.Horsepower2(3000, 3500, 3000, 1.5, 1.0, 26, 1.0, 3.73, 77, 29.92, 0.3, 20, ref trace);
+        // 77 F and 29.235 inHg are the SAE standard (25 C, 990 hPa), so the factor is about 1.
+        string trace = "", slowTrace = "";
+        double hp = Calculate.Horsepower2(3000, 3500, 3000, 1.5, 1.0, 26, 1.0, 3.73, 77, 29.235, 0.3, 20, ref trace);
 
-        Assert.Equal(267.385072521908, hp, 9);
-        Assert.StartsWith("SAE Correction Factor = ", trace);
-        Assert.Contains("R = " + (26 / 24.0) + Environment.NewLine, trace);
+        Assert.Equal(563.558778939097, hp, 9);
+        Assert.Equal(1.0, Term(trace, "SAE Correction Factor"), 3);
+        Assert.Equal(26 / 24.0, Term(trace, "R"), 9);
         Assert.Contains(Environment.NewLine + "trq = ", trace);
+
+        // The same rpm rise over one second instead of half a second halves the acceleration.
+        Calculate.Horsepower2(3000, 3500, 3000, 2.0, 1.0, 26, 1.0, 3.73, 77, 29.235, 0.3, 20, ref slowTrace);
+        Assert.Equal(Term(trace, "a") / 2, Term(slowTrace, "a"), 9);
+    }
+
+    static double Term(string trace, string name)
+    {
+        return double.Parse(trace.Split(new[] { Environment.NewLine }, StringSplitOptions.None)
+            .First(line => line.StartsWith(name + " = ")).Substring(name.Length + 3));
     }
 
     [Fact]

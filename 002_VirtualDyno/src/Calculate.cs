@@ -94,14 +94,14 @@ namespace VirtualDyno {
 
 
             double SaeCorrectionFactor = ((double)1.18 * (((double)29.235/Barometer) * Math.Sqrt((AtmosphereTemp + 459.67) / 536.67))) - (double)0.18;
-            SaeCorrectionFactor = 1.18 * (990 /(Barometer * 33.86) * Math.Sqrt((0 * (AtmosphereTemp-32) + 273)/298)) - 0.18;
+            SaeCorrectionFactor = 1.18 * (990 /(Barometer * 33.86) * Math.Sqrt((5.0/9 * (AtmosphereTemp-32) + 273)/298)) - 0.18;
 
             // Adding 459.67 converts Fahrenheit to Rankine, so AtmosphereTemp is taken in °F and
             // Barometer in the unit the 0.0412236 factor expects.
             double density = 0.0412236 * Barometer / (AtmosphereTemp + 459.67);
             // Divides by 24 to turn the diameter in inches into a radius in feet.
             double R = TireDiameter / 24;
-            double a = (CurrentEngineRPM - PrevEngineRPM) * Math.PI * TireDiameter * 4.3153245 * Math.Pow(10,-5)/ (TransmissionRatio * FinalGearRatio);
+            double a = (CurrentEngineRPM - PrevEngineRPM) * Math.PI * TireDiameter * 4.3153245 * Math.Pow(10,-5)/ (TransmissionRatio * FinalGearRatio * (CurrentTime - PrevTime));
             // rpm * π / 30 is rad/s. Times the radius in feet and divided by total gearing, it
             // gives wheel speed in ft/s.
             double v = (CurrentEngineRPM * R * Math.PI) / (TransmissionRatio * FinalGearRatio * 30);
