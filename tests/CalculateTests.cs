@@ -72,7 +72,7 @@ public class CalculateTests
         foreach (var roundUp in new Func<double, double, double>[] { Calculate.RoundUp, Statics.RoundUp })
         {
             Assert.Equal(20, roundUp(17, 5));
-            Assert.Equal(30, roundUp(20, 10));
+            Assert.Equal(20, roundUp(20, 10));
             Assert.Equal(0, roundUp(17, 0));
         }
         foreach (var roundDown in new Func<double, double, double>[] { Calculate.RoundDown, Statics.RoundDown })

@@ -147,7 +147,7 @@ namespace VirtualDyno {
             // The C# % keeps the sign of num, so a negative num gives a negative remainder.
             double remainder = num % Math.Abs (multiple);            
 
-            return (num + multiple) - remainder;
+            return remainder == 0 ? num : (num + multiple) - remainder;
         }
         public static double RoundDown(double num, double multiple) {
             if (multiple == 0)

@@ -99,11 +99,11 @@ namespace VirtualDyno
             }
 
             // Uses the magnitude of multiple for the remainder, but adds multiple as it was given.
-            // A num that is already a multiple still goes up a full step: RoundUp(20, 10) is 30,
+            // A num that is already a multiple stays as it is: RoundUp(20, 10) is 20,
             // RoundUp(23, 10) is 30.
             double leftOver = num % Math.Abs(multiple);
 
-            return num + multiple - leftOver;
+            return leftOver == 0 ? num : num + multiple - leftOver;
         }
 
         public static double RoundDown(double num, double multiple)
