@@ -161,6 +161,7 @@ namespace VirtualDyno
                     g.FillRectangle(Brushes.White,0,0,lnNewWidth,lnNewHeight);
 
                     g.DrawImage(bmpOut,0,0,lnNewWidth,lnNewHeight);
+                    g.Dispose();
 
                     return bmpResult;
                 }
