@@ -21,7 +21,7 @@ namespace VirtualDyno {
         public static double MPH(double EngineRPM, double TransmissionRatio, double FinalDriveRatio, double TireDiameter) {
             // 336 is about 63360 inches per mile / 60 / π. Example: 3000 rpm, a 26 inch tire and
             // 1.0 × 3.73 gearing give 78000 / 1253.28 ≈ 62.2 mph. A zero ratio yields Infinity.
-            return (EngineRPM * TireDiameter) / ((double) 1 * TransmissionRatio * FinalDriveRatio * (double) 336);
+            return (EngineRPM * TireDiameter) / (1 * TransmissionRatio * FinalDriveRatio * 336);
         }
 
 
@@ -53,9 +53,9 @@ namespace VirtualDyno {
 
             // Squares the mph to ft/s factor (5280/3600), so a mph-squared term becomes (ft/s)
             // squared.
-            double a = Math.Pow((double)5280/(double)3600, 2.00);
+            double a = Math.Pow((double)5280/3600, 2.00);
             // Weight in pounds divided by g (32.17 ft/s²) gives mass in slugs.
-            double b = (TotalWeight / (double)32.17);
+            double b = (TotalWeight / 32.17);
             double c = Math.Pow(speed, 2.00);
             // This is the rpm rate of change per unit of time. Equal CurrentTime and PrevTime
             // divide by zero and give Infinity or NaN, not an exception.
@@ -63,7 +63,7 @@ namespace VirtualDyno {
 
             // This is the mean engine rpm of the interval, pre-divided by 550 ft·lb/s per
             // horsepower.
-            double e = ((CurrentEngineRPM + PrevEngineRPM) / (double)2.0) / 550;
+            double e = ((CurrentEngineRPM + PrevEngineRPM) / 2.0) / 550;
 
             DebugString = DebugString + "a = System.Math.Pow(((double)5280 / (double)3600),2.00)" + Environment.NewLine;
             DebugString = DebugString + "a = " + a.ToString() + Environment.NewLine + Environment.NewLine;
@@ -93,7 +93,7 @@ namespace VirtualDyno {
             double DragCoefficient, double FrontalAreaSQFT, ref string DebugString) {
 
 
-            double SaeCorrectionFactor = ((double)1.18 * (((double)29.235/Barometer) * Math.Sqrt((AtmosphereTemp + 459.67) / 536.67))) - (double)0.18;
+            double SaeCorrectionFactor = (1.18 * ((29.235/Barometer) * Math.Sqrt((AtmosphereTemp + 459.67) / 536.67))) - 0.18;
             SaeCorrectionFactor = 1.18 * (990 /(Barometer * 33.86) * Math.Sqrt((5.0/9 * (AtmosphereTemp-32) + 273)/298)) - 0.18;
 
             // Adding 459.67 converts Fahrenheit to Rankine, so AtmosphereTemp is taken in °F and

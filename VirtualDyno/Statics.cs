@@ -30,7 +30,7 @@ namespace VirtualDyno
             // constant. Example: 6000 rpm, 26 in tire, ratios 1.0 and 3.73 gives
             // 6000*26/(3.73*336), about 124.5. A zero ratio divides by zero and returns infinity,
             // not an exception.
-            return (double)((EngineRPM * TireDiameter) / (1 * TransmissionRatio * FinalDriveRatio * 336));
+            return (EngineRPM * TireDiameter) / (1 * TransmissionRatio * FinalDriveRatio * 336);
         }
 
         public static double Horsepower(double TotalWeight, double CurrentEngineRPM, double PrevEngineRPM, double CurrentTime, double PrevTime, double TireDiameter, double TransmissionRatio, double FinalGearRatio)
@@ -45,21 +45,21 @@ namespace VirtualDyno
             // Speed here is derived only from tire size and gearing, not from RPM, so it works as
             // a per-RPM speed factor squared below. The 3000 cancels out, leaving
             // 168*Ratio*FinalGear/(TireDiameter/2).
-            double speed = ((double)3000/(3000 * ((TireDiameter/2)) / (TransmissionRatio * FinalGearRatio * 168)));
+            double speed = (3000/(3000 * ((TireDiameter/2)) / (TransmissionRatio * FinalGearRatio * 168)));
 
             DebugString = "speed = 3000 / (3000 * (TireDiameter / 2) / (TransmissionRatio * FinalGearRatio * 168))" + Environment.NewLine;
             DebugString += "speed = " + speed + Environment.NewLine + Environment.NewLine;
 
             // a is the square of the mph-to-feet-per-second factor 5280/3600, about 2.151.
-            double a = System.Math.Pow(((double)5280 / (double)3600),2.0);
+            double a = System.Math.Pow(((double)5280 / 3600),2.0);
             // b is weight divided by 32.17 (gravity in ft/s²), turning pounds into slugs.
-            double b = (TotalWeight / (double)32.17);
+            double b = (TotalWeight / 32.17);
             double c = System.Math.Pow(speed,2.0);
             // d is the RPM change per unit time between two samples. Equal times make this
             // infinite or NaN, and that passes through to the result.
             double d = ((CurrentEngineRPM - PrevEngineRPM) / (CurrentTime - PrevTime));
             // e is the mean RPM of the two samples divided by 550, the ft·lb/s in one horsepower.
-            double e = ((CurrentEngineRPM + PrevEngineRPM)/(double)2.0) / (double)550;
+            double e = ((CurrentEngineRPM + PrevEngineRPM)/2.0) / 550;
 
             DebugString += "a = System.Math.Pow(((double)5280 / (double)3600),2.00)" + Environment.NewLine;
             DebugString += "a = " + a + Environment.NewLine + Environment.NewLine;
@@ -141,15 +141,13 @@ namespace VirtualDyno
                     {
                         lnRatio = (decimal) lnWidth/bmpOut.Width;
                         lnNewWidth = lnWidth;
-                        decimal lnTemp = bmpOut.Height*lnRatio;
-                        lnNewHeight = (int) lnTemp;
+                        lnNewHeight = (int) (bmpOut.Height*lnRatio);
                     }
                     else
                     {
                         lnRatio = (decimal) lnHeight/bmpOut.Height;
                         lnNewHeight = lnHeight;
-                        decimal lnTemp = bmpOut.Width*lnRatio;
-                        lnNewWidth = (int) lnTemp;
+                        lnNewWidth = (int) (bmpOut.Width*lnRatio);
                     }
 
                     // *** Create the new image
@@ -193,8 +191,7 @@ namespace VirtualDyno
             // The stream is not disposed, because GDI+ needs it open for the whole life of an
             // image loaded with FromStream.
             MemoryStream ms = new MemoryStream(byteArrayIn);
-            System.Drawing.Image returnImage = System.Drawing.Image.FromStream(ms);
-            return returnImage;
+            return System.Drawing.Image.FromStream(ms);
         }
 
         public static Image ResizeImage(Image image, int newWidth, int newHeight, ResizeMode resizeMode)
@@ -214,8 +211,8 @@ namespace VirtualDyno
             }
 
             float factor = 0;
-            float wFactor = (float)nw / (float)w;
-            float hFactor = (float)nh / (float)h;
+            float wFactor = (float)nw / w;
+            float hFactor = (float)nh / h;
             // The smaller factor fits the whole image inside the box; Crop replaces it with the
             // larger one so the box is filled.
             if (hFactor < wFactor)
