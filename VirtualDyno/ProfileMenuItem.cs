@@ -176,27 +176,27 @@ namespace VirtualDyno
                 // Clicking the panel, the label or the checkbox all toggle the item the same way.
                 this.controlPanel.Click += new EventHandler(OnClickEventHandler);
                 this.lblTxt.Click += new EventHandler(OnClickEventHandler);
-                this.lblTxt.MouseEnter += new EventHandler(controlPanel_MouseEnter);
-                this.lblTxt.MouseLeave += new EventHandler(controlPanel_MouseLeave);
+                this.lblTxt.MouseEnter += new EventHandler(lblTxt_MouseEnter);
+                this.lblTxt.MouseLeave += new EventHandler(lblTxt_MouseLeave);
                 this.chkSelected.Click += new EventHandler(OnClickEventHandler);
                 this.btnEdit.Click += new EventHandler(OnEditEventHandler);
                 this.btnRemove.Click += new EventHandler(OnRemoveEventHandler);
 
             }
-            catch (Exception convex)
+            catch (Exception ex)
             {
                 // Errors are only shown, so the item can still be built with only part of its
                 // setup done.
-                MessageBox.Show(convex.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
-        private void controlPanel_MouseLeave(object sender, EventArgs e)
+        private void lblTxt_MouseLeave(object sender, EventArgs e)
         {
             this.lblTxt.BackColor = System.Drawing.Color.Transparent;
         }
 
-        private void controlPanel_MouseEnter(object sender, EventArgs e)
+        private void lblTxt_MouseEnter(object sender, EventArgs e)
         {
             this.lblTxt.BackColor = System.Drawing.Color.FromArgb(196, 225, 255);
         }
